@@ -34,7 +34,7 @@ namespace Menu
 		/// The size is a fraction of the screen. The inset is centred on the object, for example
 		/// 0.4 × 1080 = 432 px wide, from -216 to 216.
 		/// </summary>
-		private void SetButtonSize() {
+		protected virtual void SetButtonSize() {
 			float w = Screen.width * baseWidth;
 			float h = Screen.height * baseHeight;
 			float x = - 0.5f * w;

@@ -6,7 +6,7 @@ namespace Menu
 	/// A smaller square-ish button at 10% of the screen.
 	/// </summary>
 	public class ButtonPrevious : Button {
-		protected void SetButtonSize() {
+		protected override void SetButtonSize() {
 			float w = Screen.width * 0.1f;
 			float h = Screen.height * 0.1f;
 			float x = - 0.5f * w;

@@ -32,10 +32,10 @@ namespace Menu {
 		
 		private void UpdateRecords (global::Ranking.Ranking r) {
 			for (int i = 0; i < btnCount; ++i){
-				// The bottom row shows rank 30 and the top row rank 1. The lists are indexed by
-				// rank itself, so each needs at least 31 entries.
+				// The bottom row shows rank 30 and the top row rank 1. The lists hold rank 1
+				// first, so rank r stands at index r - 1.
 				int rank = 30 - i;
-				buttons[i].GetComponent<ButtonRecordRanking>().SetRanking(rank, r.score[rank], r.userName[rank], r.userId[rank]);
+				buttons[i].GetComponent<ButtonRecordRanking>().SetRanking(rank, r.score[rank - 1], r.userName[rank - 1], r.userId[rank - 1]);
 			}
 		}
 	}

@@ -144,7 +144,7 @@ namespace Menu {
 		protected void OnShowEvent () {
 		}
 		
-		protected void OnPreviousEvent() {
+		protected virtual void OnPreviousEvent() {
 		}
 		
 		/// <summary>

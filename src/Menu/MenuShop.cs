@@ -65,7 +65,7 @@ namespace Menu {
 			buying = false;
 		}
 		
-		protected void OnPreviousEvent() {
+		protected override void OnPreviousEvent() {
 			SoomlaStore.StopIabServiceInBg();
 			// Set on leaving, so a tap after leaving cannot start a purchase.
 			buying = true;

@@ -1,0 +1,6 @@
+public enum WEAPON_TYPE {
+	KEN,
+	AX,
+	HAMMER,
+	SPEAR,
+}

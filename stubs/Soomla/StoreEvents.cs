@@ -1,0 +1,27 @@
+// Billing stand-in (Soomla.Store): the store's events as static delegate fields. Each starts as an
+// empty delegate, so firing one with no handler added is safe.
+using System;
+using System.Collections.Generic;
+
+namespace Soomla.Store {
+	public static class StoreEvents {
+		public static Action<PurchasableVirtualItem, string, string> OnMarketPurchase = delegate {};
+		public static Action<PurchasableVirtualItem> OnMarketRefund = delegate {};
+		public static Action<PurchasableVirtualItem, string> OnItemPurchased = delegate {};
+		public static Action<EquippableVG> OnGoodEquipped = delegate {};
+		public static Action<EquippableVG> OnGoodUnEquipped = delegate {};
+		public static Action<VirtualGood, UpgradeVG> OnGoodUpgrade = delegate {};
+		public static Action OnBillingSupported = delegate {};
+		public static Action OnBillingNotSupported = delegate {};
+		public static Action<PurchasableVirtualItem> OnMarketPurchaseStarted = delegate {};
+		public static Action<PurchasableVirtualItem> OnItemPurchaseStarted = delegate {};
+		public static Action<string> OnUnexpectedErrorInStore = delegate {};
+		public static Action<PurchasableVirtualItem> OnMarketPurchaseCancelled = delegate {};
+		public static Action OnRestoreTransactionsStarted = delegate {};
+		public static Action<bool> OnRestoreTransactionsFinished = delegate {};
+		public static Action OnSoomlaStoreInitialized = delegate {};
+		public static Action<List<MarketItem>> OnMarketItemsRefreshFinished = delegate {};
+		public static Action OnIabServiceStarted = delegate {};
+		public static Action OnIabServiceStopped = delegate {};
+	}
+}
