@@ -239,12 +239,17 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// A touch that begins and ends on the middle of the object's texture, a frame each.
+	/// A touch that begins and ends on the middle of the object's texture, a frame each; none
+	/// when that is off the screen.
 	/// </summary>
 	public static void Tap(Transform t) {
 		Rect r = t.guiTexture.pixelInset;
 		Vector3 p = t.position;
 		Vector2 at = new Vector2(p.x * Screen.width + r.x + r.width / 2, p.y * Screen.height + r.y + r.height / 2);
+		if (at.x < 0 || at.x >= Screen.width || at.y < 0 || at.y >= Screen.height) {
+			Console.WriteLine(t.name + " is off screen");
+			return;
+		}
 		Host.Touch(at, TouchPhase.Began);
 		Host.Frame();
 		Host.Touch(at, TouchPhase.Ended);
@@ -253,15 +258,19 @@ public static class Scenes {
 
 	/// <summary>
 	/// The level, then each GUIText on screen on a layer that the main camera draws, the shown
-	/// textures, and the GUI controls of the last frame.
+	/// textures, the scene's top objects, and the GUI controls of the last frame.
 	/// </summary>
 	public static List<string> Show() {
 		List<string> lines = new List<string>();
 		lines.Add("level " + Application.loadedLevelName);
 		List<string> textures = new List<string>();
+		List<string> roots = new List<string>();
 		Camera cam = Camera.main;
 		foreach (GameObject go in Host.Objects()) {
 			Vector3 p = go.transform.position;
+			if (go.transform.parent == null) {
+				roots.Add(go.name);
+			}
 			if (cam == null || (cam.cullingMask & (1 << go.layer)) == 0 || p.x < 0 || p.x > 1 || p.y < 0 || p.y > 1) {
 				continue;
 			}
@@ -274,6 +283,7 @@ public static class Scenes {
 			}
 		}
 		lines.Add("textures: " + string.Join(" ", textures));
+		lines.Add("objects: " + string.Join(", ", roots));
 		if (Host.gui.Count > 0) {
 			lines.Add("gui: " + string.Join(" ", Host.gui));
 		}

@@ -8,26 +8,11 @@ namespace GoogleMobileAds.Api {
 	}
 
 	public class AdSize {
-		public static readonly AdSize Banner = new AdSize(320, 50);
-
-		public int Width;
-		public int Height;
-
-		public AdSize(int width, int height) {
-			Width = width;
-			Height = height;
-		}
+		public static readonly AdSize Banner = new AdSize();
 	}
 
 	public class BannerView {
-		private string adUnitId;
-		private AdSize adSize;
-		private AdPosition position;
-
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) {
-			this.adUnitId = adUnitId;
-			this.adSize = adSize;
-			this.position = position;
 		}
 
 		public void LoadAd(AdRequest request) {

@@ -20,7 +20,6 @@ namespace MsgPack {
 		public ulong ValueUnsigned64 { get; private set; }
 		public float ValueFloat { get; private set; }
 		public double ValueDouble { get; private set; }
-		public bool ValueBoolean { get; private set; }
 
 		/// <summary>
 		/// Byte count of a raw value, or element count of an array or map.
@@ -96,7 +95,7 @@ namespace MsgPack {
 					break;
 				case TypePrefixes.True:
 				case TypePrefixes.False:
-					ValueBoolean = r.ReadBoolean();
+					r.ReadBoolean();
 					break;
 				case TypePrefixes.Nil:
 					r.ReadNil();

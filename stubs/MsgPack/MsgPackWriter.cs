@@ -13,100 +13,71 @@ namespace MsgPack {
 		}
 
 		public void WriteNil() {
-			MessagePack.MessagePackWriter w = Begin();
-			w.WriteNil();
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.WriteNil(); });
 		}
 
 		public void Write(int x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(uint x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(float x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(double x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(long x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(ulong x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(bool x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(byte x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(sbyte x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(short x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void Write(ushort x) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.Write(x);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.Write(x); });
 		}
 
 		public void WriteMapHeader(int count) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.WriteMapHeader(count);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.WriteMapHeader(count); });
 		}
 
 		public void WriteArrayHeader(int count) {
-			MessagePack.MessagePackWriter w = Begin();
-			w.WriteArrayHeader(count);
-			End(ref w);
+			Emit(delegate(ref MessagePack.MessagePackWriter w) { w.WriteArrayHeader(count); });
 		}
 
-		private MessagePack.MessagePackWriter Begin() {
+		private delegate void Step(ref MessagePack.MessagePackWriter w);
+
+		/// <summary>
+		/// Lets the package write one value, then copies it to the stream at once.
+		/// </summary>
+		private void Emit(Step step) {
 			buffer.Clear();
 			MessagePack.MessagePackWriter w = new MessagePack.MessagePackWriter(buffer);
 			w.OldSpec = true;
-			return w;
-		}
-
-		/// <summary>
-		/// Copies what the package wrote to the stream at once.
-		/// </summary>
-		private void End(ref MessagePack.MessagePackWriter w) {
+			step(ref w);
 			w.Flush();
 			strm.Write(buffer.WrittenSpan);
 		}

@@ -1,7 +1,5 @@
 // Billing stand-in (Soomla.Store): the item classes of the catalogue. They only carry their
-// names, ids and how they are bought.
-using System.Collections.Generic;
-
+// names, ids and how they are bought; the kinds the game never makes are bare.
 namespace Soomla.Store {
 	public abstract class VirtualItem {
 		public string Name;
@@ -33,14 +31,10 @@ namespace Soomla.Store {
 		}
 	}
 
-	public class EquippableVG : VirtualGood {
-		public EquippableVG(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) {
-		}
+	public class EquippableVG {
 	}
 
-	public class UpgradeVG : VirtualGood {
-		public UpgradeVG(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) {
-		}
+	public class UpgradeVG {
 	}
 
 	public class NonConsumableItem : PurchasableVirtualItem {
@@ -48,23 +42,12 @@ namespace Soomla.Store {
 		}
 	}
 
-	public class VirtualCurrency : VirtualItem {
-		public VirtualCurrency(string name, string description, string itemId) : base(name, description, itemId) {
-		}
+	public class VirtualCurrency {
 	}
 
-	public class VirtualCurrencyPack : PurchasableVirtualItem {
-		public VirtualCurrencyPack(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId, purchaseType) {
-		}
+	public class VirtualCurrencyPack {
 	}
 
 	public class VirtualCategory {
-		public string Name;
-		public List<string> GoodItemIds;
-
-		public VirtualCategory(string name, List<string> goodItemIds) {
-			Name = name;
-			GoodItemIds = goodItemIds;
-		}
 	}
 }

@@ -19,10 +19,6 @@ namespace UnityEngine {
 		public static implicit operator Vector3(Vector2 v) {
 			return new Vector3(v.x, v.y, 0);
 		}
-
-		public override string ToString() {
-			return "(" + x + ", " + y + ")";
-		}
 	}
 
 	public struct Vector3 {
@@ -35,7 +31,6 @@ namespace UnityEngine {
 		}
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -61,10 +56,6 @@ namespace UnityEngine {
 
 		public static implicit operator Vector2(Vector3 v) {
 			return new Vector2(v.x, v.y);
-		}
-
-		public override string ToString() {
-			return "(" + x + ", " + y + ", " + z + ")";
 		}
 	}
 
