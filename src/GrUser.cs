@@ -118,19 +118,21 @@ public static class GrUser {
 		form.AddField("item_id", item_id);
 		form.AddField("before", before);
 		form.AddField("after", after);
-		GameObject grWww = GameObject.Find("/GrWww");
-		if (grWww != null) {
-			grWww.SendMessage("CallRequest", new GrWwwRequest(grWww.transform, "purchased/star", form, null));
-		}
+		Post("purchased/star", form);
 	}
 
 	public static void SendPurchased(string item_id) {
 		WWWForm form = new WWWForm();
 		form.AddField("user_id", GetOriginIdForPublic());
 		form.AddField("item_id", item_id);
+		Post("purchased/item", form);
+	}
+
+	// to the game server through /GrWww, when the scene has it
+	private static void Post(string path, WWWForm form) {
 		GameObject grWww = GameObject.Find("/GrWww");
 		if (grWww != null) {
-			grWww.SendMessage("CallRequest", new GrWwwRequest(grWww.transform, "purchased/item", form, null));
+			grWww.SendMessage("CallRequest", new GrWwwRequest(grWww.transform, path, form, null));
 		}
 	}
 

@@ -10,7 +10,7 @@ public class MenuTests {
 		Game.Menu();
 		Vector3 hero = Game.Find("/Player").transform.position;
 		Assert.Equal(324f, hero.x * hero.x + hero.z * hero.z, 2);
-		Assert.Contains("Are you a Lost Knight ?", Game.Text("/MenuBase/LeftText"));
+		Assert.Contains("Let's get a Key for opening a new stage !", Game.Text("/MenuBase/LeftText"));
 		Assert.Equal(" Play <size=40>Stage 1-1</size>", Game.Text("/MenuMain/ButtonPlay/Text"));
 		Assert.Equal(0.75f, Game.Find("/MenuMain").transform.position.x);
 		Assert.Contains("Ads: banner shown", Game.Log());
@@ -165,7 +165,7 @@ public class MenuTests {
 		Assert.Equal("No Ads" + Environment.NewLine + "No display Ads", Game.Text("/MenuShop/Scroll/ButtonShop(Clone)/Text"));
 		Assert.Contains("Ads: banner hidden", Game.Log().Substring(Game.Log().LastIndexOf("Ads: banner shown")));
 		Game.Tap("/MenuShop/Scroll/ButtonShop(Clone)");
-		Assert.Contains("Store: purchase of com.garrivo.lostknight.1001_no_ads cancelled", Game.Log());
+		Assert.Contains("Store: purchase of " + Payment.PaymentAssets.ID_NO_ADS + " cancelled", Game.Log());
 		Assert.Contains("Cancelled", Game.Text("/MenuBase/LeftText"));
 		Host.Wait(2);
 		Assert.Equal(1 << 18, Game.Mask() & (0x7f << 12));
@@ -192,13 +192,13 @@ public class MenuTests {
 		Game.Menu();
 		Game.Tap("/MenuBase/ButtonSetting");
 		Assert.Contains("Player Name", Host.gui);
-		Host.Type(" Kn ight\n");
+		Host.Type(" Ar cher\n");
 		Host.Click("ON");
 		Host.Frame();
 		Assert.Equal(0, GrUser.SoundSwitch());
 		Host.Click("Close");
 		Host.Frame();
-		Assert.Equal("Knight", GrUser.PlayerName);
+		Assert.Equal("Archer", GrUser.PlayerName);
 		Host.Wait(2);
 		int slides = Game.Log().Split("Sound: slide").Length;
 		Game.Tap("/MenuMain/ButtonStage");
@@ -207,11 +207,11 @@ public class MenuTests {
 	}
 
 	[Theory]
-	[InlineData("ab", "Knight")]
+	[InlineData("ab", "Archer")]
 	[InlineData("abcdefghijklmnop", "abcdefghijkl")]
 	public void NamesAreSavedFromThreeToTwelve(string typed, string saved) {
 		Game.Fresh();
-		GrUser.PlayerName = "Knight";
+		GrUser.PlayerName = "Archer";
 		GrUser.SavePlayer();
 		Game.Splash();
 		Game.Tap("/MenuBase/ButtonSetting");

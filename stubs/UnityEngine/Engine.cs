@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 
 namespace UnityEngine {
 	public static class Time {
@@ -205,8 +204,6 @@ namespace UnityEngine {
 				error = e.Message;
 			}
 		}
-
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 	}
 
 	public class WaitForEndOfFrame {
