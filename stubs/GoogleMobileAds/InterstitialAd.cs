@@ -19,12 +19,10 @@ namespace GoogleMobileAds.Api {
 		public event EventHandler<EventArgs> AdLeftApplication;
 #pragma warning restore 0067
 
-		private string adUnitId;
 		private bool loaded;
 		private bool destroyed;
 
 		public InterstitialAd(string adUnitId) {
-			this.adUnitId = adUnitId;
 		}
 
 		public void LoadAd(AdRequest request) {
