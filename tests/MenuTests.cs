@@ -1,6 +1,7 @@
 // The menu scene's jobs (M1 to M10), then the rules they rest on.
 using System;
 using Menu;
+using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
@@ -174,6 +175,22 @@ public class MenuTests {
 		Assert.Equal("restore processing", Game.Text("/Loading/Text"));
 		Host.Wait(16);
 		Assert.Contains("Restore timeout 15sec.", Game.Text("/MenuBase/LeftText"));
+	}
+
+	[Fact]
+	public void OwnedItemIsNotBoughtAgain() {
+		Game.Fresh();
+		StoreInventory.GiveItem(Payment.PaymentAssets.ID_NO_ADS, 1);
+		try {
+			Game.Splash();
+			Game.Tap("/MenuMain/ButtonShop");
+			Host.Wait(2);
+			Game.Tap("/MenuShop/Scroll/ButtonShop(Clone)");
+			Assert.DoesNotContain("Store: purchase", Game.Log());
+		}
+		finally {
+			StoreInventory.TakeItem(Payment.PaymentAssets.ID_NO_ADS, 1);
+		}
 	}
 
 	[Fact]
