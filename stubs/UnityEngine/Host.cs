@@ -167,11 +167,7 @@ namespace UnityEngine {
 		/// other's collider enters target's trigger.
 		/// </summary>
 		public static void Trigger(GameObject target, GameObject other) {
-			foreach (Component c in target.components.ToArray()) {
-				if (c is MonoBehaviour) {
-					Call((MonoBehaviour)c, "OnTriggerEnter", other.GetComponent<Collider>());
-				}
-			}
+			target.Broadcast("OnTriggerEnter", other.GetComponent<Collider>());
 		}
 
 		public static void Wait(float seconds) {

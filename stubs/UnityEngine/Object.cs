@@ -176,15 +176,22 @@ namespace UnityEngine {
 		/// Calls the method on every script of this object that has it; logs when none does.
 		/// </summary>
 		public void SendMessage(string methodName, object value) {
+			if (!Broadcast(methodName, value)) {
+				Debug.Log("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		/// <summary>
+		/// Calls the method on every script of this object that has it; false when none does.
+		/// </summary>
+		internal bool Broadcast(string methodName, object value) {
 			bool received = false;
 			foreach (Component c in components.ToArray()) {
 				if (c is MonoBehaviour && Host.Call((MonoBehaviour)c, methodName, value)) {
 					received = true;
 				}
 			}
-			if (!received) {
-				Debug.Log("SendMessage " + methodName + " has no receiver!");
-			}
+			return received;
 		}
 
 		public void SendMessage(string methodName) {
