@@ -104,7 +104,7 @@ public class InputUserName : MonoBehaviour {
 	void Save () {
 		// Names shorter than 3 characters are dropped without notice, and an unchanged name is not
 		// written again.
-		if (userName.Length >= 3 && userName != GrUser.PlayerName)	{			
+		if (userName != null && userName.Length >= 3 && userName != GrUser.PlayerName)	{			
 			GrUser.PlayerName = userName;
  			GrUser.SavePlayer();
 		}

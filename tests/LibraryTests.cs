@@ -15,6 +15,7 @@ public class LibraryTests {
 		Assert.Equal(false, map[1]);
 		map = (Dictionary<object, object>)packer.Unpack(packer.Pack(new Dictionary<object, object> { { -1, 2.5 } }));
 		Assert.Equal(2.5, map[-1]);
+		Assert.Throws<NotSupportedException>(delegate { packer.Pack(new object[] { 1, "a" }); });
 	}
 
 	[Fact]

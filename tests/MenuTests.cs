@@ -139,6 +139,9 @@ public class MenuTests {
 		for (int i = 0; i < 30; i++) {
 			Assert.StartsWith((30 - i).ToString().PadLeft(2, ' ') + " ", rows.GetChild(i).FindChild("Text").guiText.text);
 		}
+		// the rows stand 0.18 apart, so scrolled to the end the top row, rank 1, is in view
+		Game.Hold("/MenuRecordRanking/ScrollUp", 7);
+		Assert.InRange(rows.GetChild(29).position.y, 0f, 1f);
 	}
 
 	[Fact]
@@ -207,8 +210,10 @@ public class MenuTests {
 	[Fact]
 	public void SettingsEditNameAndSound() {
 		Game.Menu();
+		int mask = Game.Mask();
 		Game.Tap("/MenuBase/ButtonSetting");
 		Assert.Contains("Player Name", Host.gui);
+		Assert.Equal(mask, Game.Mask());
 		Host.Type(" Ar cher\n");
 		Host.Click("ON");
 		Host.Frame();

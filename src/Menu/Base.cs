@@ -560,7 +560,7 @@ namespace Menu
 				Camera.main.cullingMask &= ~(1 << 14);
 				Camera.main.cullingMask &= ~(1 << 12);
 				Camera.main.cullingMask &= ~(1 << 13);
-				Camera.main.cullingMask |= ~(1 << 15);
+				Camera.main.cullingMask |= 1 << 15;
 				Camera.main.cullingMask &= ~(1 << 16);
 				Camera.main.cullingMask &= ~(1 << 17);
 				Camera.main.cullingMask &= ~(1 << 18);

@@ -77,7 +77,7 @@ namespace Menu {
 		
 		/// <summary>
 		/// Moves the content scrollLength units per second until scrollValue is used up. It stops
-		/// at y = 1 going up and at -(btnCount * btnHeight - 1) going down; 20 rows of 0.2 give -3.
+		/// at y = 1 going up and at -(scrollHeight - 1) going down; 20 rows of 0.2 give -3.
 		/// </summary>
 		protected void DoScroll () {
 			if (scrollStat != SCROLL_STAT.NONE){
@@ -98,8 +98,8 @@ namespace Menu {
 					}
 				}
 				else if (scrollStat == SCROLL_STAT.DOWN){
-					if (scroll.position.y <= -1f * (btnCount * (btnHeight) - 1f)){
-						scroll.position = new Vector3(scroll.position.x, -1f * (btnCount * (btnHeight) - 1f), scroll.position.z);
+					if (scroll.position.y <= -1f * (scrollHeight - 1f)){
+						scroll.position = new Vector3(scroll.position.x, -1f * (scrollHeight - 1f), scroll.position.z);
 						DoneScroll();
 						return;
 					}

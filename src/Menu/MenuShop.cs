@@ -79,8 +79,8 @@ namespace Menu {
 			
 			itemIds = Payment.PaymentAssets.GetIds();
 			btnCount = itemIds.Length;
-			// With 5 items: (1 + 5) * (0.3 + 0.1) = 2.4.
-			scrollHeight = (1 + btnCount) * (btnHeight + 0.1f);
+			// With 5 items: 5 * 0.3 = 1.5.
+			scrollHeight = btnCount * btnHeight;
 			VirtualGoods = StoreInfo.GetVirtualGoods();
 
 			GenerateButtons();

@@ -12,7 +12,7 @@ namespace Menu {
 			btnCount = 20;
 			btnHeight = 0.2f;
 			btnMargin = 0.05f;
-			scrollHeight = 3.3f;
+			scrollHeight = btnCount * btnHeight;
 			btnZ = 2f;
 			GenerateButtons();
 			SetButtonSize();

@@ -119,6 +119,7 @@ namespace MsgPack
 				}
 				return;
 			}
+			throw new NotSupportedException();
 		}
 
 		
