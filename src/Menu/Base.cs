@@ -432,13 +432,13 @@ namespace Menu
 			
 			// Each menu layer has its own camera layer (12 to 18). Only the active menu's bit
 			// stays set, so only that layer is rendered.
-			Camera.main.cullingMask |= 1 << 15;
-			Camera.main.cullingMask &= ~(1 << 14);
-			Camera.main.cullingMask &= ~(1 << 13);
-			Camera.main.cullingMask &= ~(1 << 12);
-			Camera.main.cullingMask &= ~(1 << 16);
-			Camera.main.cullingMask &= ~(1 << 17);
-			Camera.main.cullingMask &= ~(1 << 18);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Main;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 			slideMode = SLIDE_MODE.SLIDING;
 		}
 		
@@ -450,13 +450,13 @@ namespace Menu
 			UpdateLeftText(stageTxt);
 			layer = LAYER_ID.MENU_Stage;
 			
-			Camera.main.cullingMask |= 1 << 13;
-			Camera.main.cullingMask &= ~(1 << 14);
-			Camera.main.cullingMask &= ~(1 << 15);
-			Camera.main.cullingMask &= ~(1 << 12);
-			Camera.main.cullingMask &= ~(1 << 16);
-			Camera.main.cullingMask &= ~(1 << 17);
-			Camera.main.cullingMask &= ~(1 << 18);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Stage;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Main);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 			slideMode = SLIDE_MODE.SLIDING;
 		}
 		
@@ -467,13 +467,13 @@ namespace Menu
 			SoundSlide();
 			layer = LAYER_ID.MENU_Play;
 
-			Camera.main.cullingMask |= 1 << 12;
-			Camera.main.cullingMask &= ~(1 << 14);
-			Camera.main.cullingMask &= ~(1 << 13);
-			Camera.main.cullingMask &= ~(1 << 15);
-			Camera.main.cullingMask &= ~(1 << 16);
-			Camera.main.cullingMask &= ~(1 << 17);
-			Camera.main.cullingMask &= ~(1 << 18);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Play;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Main);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 		}
 		
 		private void ShowRecord() {
@@ -485,13 +485,13 @@ namespace Menu
 			UpdateLeftText(recordTxt);
 			layer = LAYER_ID.MENU_Record;
 
-			Camera.main.cullingMask &= ~(1 << 12);
-			Camera.main.cullingMask &= ~(1 << 14);
-			Camera.main.cullingMask &= ~(1 << 13);
-			Camera.main.cullingMask &= ~(1 << 15);
-			Camera.main.cullingMask |= 1 << 16;
-			Camera.main.cullingMask &= ~(1 << 17);
-			Camera.main.cullingMask &= ~(1 << 18);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Main);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Record;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 			slideMode = SLIDE_MODE.SLIDING;
 		}
 
@@ -503,13 +503,13 @@ namespace Menu
 			UpdateRankingLeftText(null);
 			layer = LAYER_ID.MENU_Record_Ranking;
 			
-			Camera.main.cullingMask &= ~(1 << 12);
-			Camera.main.cullingMask &= ~(1 << 14);
-			Camera.main.cullingMask &= ~(1 << 13);
-			Camera.main.cullingMask &= ~(1 << 15);
-			Camera.main.cullingMask &= ~(1 << 16);
-			Camera.main.cullingMask |= 1 << 17;
-			Camera.main.cullingMask &= ~(1 << 18);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Main);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Record_Ranking;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 			slideMode = SLIDE_MODE.SLIDING;
 		}
 
@@ -522,13 +522,13 @@ namespace Menu
 			paymentBase.SendMessage("HideAds");
 			layer = LAYER_ID.MENU_Shop;
 			
-			Camera.main.cullingMask &= ~(1 << 12);
-			Camera.main.cullingMask &= ~(1 << 14);
-			Camera.main.cullingMask &= ~(1 << 13);
-			Camera.main.cullingMask &= ~(1 << 15);
-			Camera.main.cullingMask &= ~(1 << 16);
-			Camera.main.cullingMask &= ~(1 << 17);
-			Camera.main.cullingMask |= 1 << 18;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Main);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Shop;
 			slideMode = SLIDE_MODE.SLIDING;
 
 			menuShop.SendMessage("OnShowEvent");
@@ -557,13 +557,13 @@ namespace Menu
 				layer = LAYER_ID.MENU_Main;
 				slideMode = SLIDE_MODE.NONE;
 				
-				Camera.main.cullingMask &= ~(1 << 14);
-				Camera.main.cullingMask &= ~(1 << 12);
-				Camera.main.cullingMask &= ~(1 << 13);
-				Camera.main.cullingMask |= 1 << 15;
-				Camera.main.cullingMask &= ~(1 << 16);
-				Camera.main.cullingMask &= ~(1 << 17);
-				Camera.main.cullingMask &= ~(1 << 18);
+				Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.Loading);
+				Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+				Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+				Camera.main.cullingMask |= 1 << (int)LAYER_ID.MENU_Main;
+				Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+				Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+				Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 			}
 		}
 
@@ -579,13 +579,13 @@ namespace Menu
 			loading.SendMessage("SetLoadingMessage", message);
 			layer = LAYER_ID.Loading;
 		
-			Camera.main.cullingMask |= 1 << 14;
-			Camera.main.cullingMask &= ~(1 << 12);
-			Camera.main.cullingMask &= ~(1 << 13);
-			Camera.main.cullingMask &= ~(1 << 15);
-			Camera.main.cullingMask &= ~(1 << 16);
-			Camera.main.cullingMask &= ~(1 << 17);
-			Camera.main.cullingMask &= ~(1 << 18);
+			Camera.main.cullingMask |= 1 << (int)LAYER_ID.Loading;
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Play);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Stage);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Main);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Record_Ranking);
+			Camera.main.cullingMask &= ~(1 << (int)LAYER_ID.MENU_Shop);
 		}
 		
 		// assign audios
