@@ -14,7 +14,7 @@ namespace Menu {
 			btnHeight = 0.16f;
 			btnMargin = 0.02f;
 			// (0.16 + 0.02) * 30 = 5.4.
-			scrollHeight = (btnHeight + btnMargin) * 30f;
+			scrollHeight = (btnHeight + btnMargin) * btnCount;
 			btnZ = 2f;
 			GenerateButtons();
 			SetButtonSize();
@@ -34,7 +34,7 @@ namespace Menu {
 			for (int i = 0; i < btnCount; ++i){
 				// The bottom row shows rank 30 and the top row rank 1. The lists hold rank 1
 				// first, so rank r stands at index r - 1.
-				int rank = 30 - i;
+				int rank = btnCount - i;
 				buttons[i].GetComponent<ButtonRecordRanking>().SetRanking(rank, r.score[rank - 1], r.userName[rank - 1], r.userId[rank - 1]);
 			}
 		}

@@ -23,7 +23,7 @@ namespace Menu {
 		private void GenerateButtons () {
 			buttons = new Transform[btnCount];
 			for (int i = 0; i < btnCount; ++i){
-				buttons[i] = Instantiate(btnStageBase, new Vector3(0.75f, i * (0.2f) + 0.1f, btnZ), Quaternion.identity) as Transform;
+				buttons[i] = Instantiate(btnStageBase, new Vector3(0.75f, i * (btnHeight) + 0.1f, btnZ), Quaternion.identity) as Transform;
 				buttons[i].parent = scroll;
 				buttons[i].position = new Vector3(0.75f, i * (btnHeight) + 0.1f, btnZ);
 				buttons[i].GetComponent<ButtonStage>().SetNumber(i + 1);
