@@ -26,9 +26,8 @@ namespace Menu {
 		private void GenerateButtons () {
 			buttons = new Transform[btnCount];
 			for (int i = 0; i < btnCount; ++i){
-				// Position is set again after parenting, using btnHeight, so row i ends at y = i *
-				// btnHeight + 0.1.
-				buttons[i] = Instantiate(btnRecordBase, new Vector3(0.75f, i * (0.2f) + 0.1f, btnZ), Quaternion.identity) as Transform;
+				// Position is set again after parenting, so row i ends at y = i * btnHeight + 0.1.
+				buttons[i] = Instantiate(btnRecordBase, new Vector3(0.75f, i * (btnHeight) + 0.1f, btnZ), Quaternion.identity) as Transform;
 				buttons[i].parent = scroll;
 				buttons[i].position = new Vector3(0.75f, i * (btnHeight) + 0.1f, btnZ);
 			}
@@ -54,17 +53,15 @@ namespace Menu {
 		/// lists. Other tags are skipped. Returns null when the input is not a sequence.
 		/// </summary>
 		private global::Ranking.Ranking Object2Ranking (object stage){
-			int count = 0;
-			
 			System.Collections.IEnumerable l1 = stage as System.Collections.IEnumerable;
 			if (l1 != null){
 				global::Ranking.Ranking r = new global::Ranking.Ranking();
-				foreach (var elem in l1 as System.Collections.IEnumerable){
+				foreach (var elem in l1){
 					System.Collections.IEnumerable l2 = elem as System.Collections.IEnumerable;
 					if (l2 != null){
 						int i = 0;
 						int j = 0;
-						foreach (var elem2 in l2 as System.Collections.IEnumerable){
+						foreach (var elem2 in l2){
 							if (i == 0){
 								// The tag is unboxed directly, so it must arrive as a boxed int.
 								// The other numbers go through Convert and accept any numeric
@@ -113,7 +110,6 @@ namespace Menu {
 							++i;
 						}
 					}
-					++count;
 				}
 				return r;
 			}
@@ -128,19 +124,17 @@ namespace Menu {
 		private void ResponseRanking(GrWwwResponse response){
 			global::MsgPack.BoxingPacker unloader = new global::MsgPack.BoxingPacker();
 			object ret = unloader.Unpack(response.body);
-			int keyIndex = 0;
 			
 			System.Collections.IEnumerable l1 = ret as System.Collections.IEnumerable;
 			if (l1 != null){
-				foreach (var elem in l1 as System.Collections.IEnumerable){
+				foreach (var elem in l1){
 					int index = 0;
 					System.Collections.IEnumerable l2 = elem as System.Collections.IEnumerable;
-					foreach (var elem2 in l2 as System.Collections.IEnumerable){
+					foreach (var elem2 in l2){
 						if (index == 1){
 							global::Ranking.Ranking r = Object2Ranking(elem2);
 							if (r != null){
 								rankingData[r.stage] = r;
-								++keyIndex;
 							}
 						}
 						++index;
