@@ -8,8 +8,8 @@ namespace Menu {
 
 		void Start() {
 			// The texture covers 40% of the screen width and 96% of its height.
-			float backGrWidth = (float)Screen.width * 0.4f;
-			float backGrHeight = (float)Screen.height * 0.96f;
+			float backGrWidth = Screen.width * 0.4f;
+			float backGrHeight = Screen.height * 0.96f;
 			// A negative half-size offset centres the rectangle on the object, e.g. 800 wide gives
 			// x = -160.
 			float backGrX = -0.5f * backGrWidth;

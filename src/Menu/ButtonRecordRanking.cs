@@ -24,8 +24,6 @@ namespace Menu
 			float y = - 0.5f * h;
 			guiTexture.pixelInset = new Rect(x, y, w, h);
 			txt.guiText.fontSize = GrUtil.font40;
-			
-			float p = Screen.width * 0.05f;
 		}
 		
 		public void SetRanking(int rank, int score, string username, string uid) {

@@ -47,7 +47,7 @@ namespace Payment {
 			itemIds = PaymentAssets.GetIds();
 			for (int c = 0; c < itemIds.Length; c++) {
 				try {
-					PurchasableVirtualItem pvi = StoreInfo.GetPurchasableItemWithProductId(itemIds[c]);
+					StoreInfo.GetPurchasableItemWithProductId(itemIds[c]);
 				}
 				catch (Exception e) {
 				}
