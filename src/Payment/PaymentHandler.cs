@@ -51,7 +51,7 @@ namespace Payment {
 				paymentBase.SendMessage("PurchasedNoAds");
 			}
 		if (pvi.ItemId == PaymentAssets.ID_TEST_PURCHASED || pvi.ItemId == PaymentAssets.ID_STAR_5 || pvi.ItemId == PaymentAssets.ID_STAR_30) {
-				int b = GrUser.GetStar();
+				int before = GrUser.GetStar();
 				// consume
 				int amount = StoreInventory.GetItemBalance(pvi.ItemId);
 				StoreInventory.TakeItem(pvi.ItemId, amount);
@@ -59,11 +59,11 @@ namespace Payment {
 				if (pvi.ItemId == PaymentAssets.ID_STAR_30) {
 					star = 30;
 				}
-				int a = GrUser.PurchasedStar(amount*star);
+				int total = GrUser.PurchasedStar(amount*star);
 				dialogMessage += GrUtil.SelectMessage(new string[]{"added " + amount*star + " stars.", "スター" + amount*star + "個追加されました"}) + Environment.NewLine;
-				dialogMessage = dialogMessage + "Star x " + a + Environment.NewLine;
-				int c = GrUser.GetStar();
-				GrUser.SendPurchasedStar(pvi.ItemId, b, c);
+				dialogMessage = dialogMessage + "Star x " + total + Environment.NewLine;
+				int after = GrUser.GetStar();
+				GrUser.SendPurchasedStar(pvi.ItemId, before, after);
 			}
 			else {
 				GrUser.SendPurchased(pvi.ItemId);
