@@ -1,4 +1,4 @@
-// The library the ranking rests on: BoxingPacker (L1), and GrWwwRequest's cache.
+// The library the ranking rests on: BoxingPacker, and GrWwwRequest's cache.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// The menu scene's jobs (M1 to M10), then the rules they rest on.
+// What the menu scene does, then the rules it rests on.
 using System;
 using Menu;
 using Soomla.Store;

@@ -1,4 +1,4 @@
-// The splash scene's jobs (P1 to P3): the store, its events and the ads.
+// The splash scene: the store, its events and the ads.
 using System;
 using Payment;
 using Soomla.Store;

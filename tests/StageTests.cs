@@ -1,4 +1,4 @@
-// The stage scene's jobs (G1 to G8): what the stage's other objects send is sent as they would.
+// The stage scene: what the stage's other objects send is sent as they would.
 using System;
 using Payment;
 using Soomla.Store;
